@@ -11,6 +11,46 @@ public static class Scenes
 	{
 		Engine.RegisterScene("MainMenu", MainMenu);
 		Engine.RegisterScene("CircleOfHell", CircleOfHell);
+		foreach (ConsumableEnums.EnemyType type in new[] { ConsumableEnums.EnemyType.fire, ConsumableEnums.EnemyType.fireBlue, ConsumableEnums.EnemyType.firePurple, ConsumableEnums.EnemyType.fireRed,
+			ConsumableEnums.EnemyType.imp, ConsumableEnums.EnemyType.bloater, ConsumableEnums.EnemyType.demon, ConsumableEnums.EnemyType.bossSuckubus, ConsumableEnums.EnemyType.projectileKiss })
+			Resources.Register("Prefabs/Enemies/" + type, Enemy(type));
+		GameObject kiss = Enemy(ConsumableEnums.EnemyType.projectileKiss);
+		kiss.name = "SuckubusKiss";
+		Resources.Register("Prefabs/Enemies/SuckubusKiss", kiss);
+	}
+
+	static AudioClip Clip(string name) => new AudioClip { name = name };
+
+	static void SpriteChild(GameObject parent)
+	{
+		Add<SpriteRenderer>(parent, "Sprite").gameObject.AddComponent<Billboard>();
+	}
+
+	/// <summary>A fire is a trigger that stands still; the others are bodies, and a kiss is not pulled down.</summary>
+	static GameObject Enemy(ConsumableEnums.EnemyType type)
+	{
+		GameObject enemy = new GameObject(type.ToString()) { tag = "Enemy" };
+		EnemyStats stats = enemy.AddComponent<EnemyStats>();
+		stats.currentEnemy = type;
+		stats.enemyIdle = Clip("idle");
+		stats.enemyIdleWeak = Clip("idle weak");
+		stats.enemyTakeDamage = Clip("take damage");
+		stats.enemyDeathNoise = Clip("death");
+		enemy.AddComponent<AudioSource>();
+		if (type.ToString().StartsWith("fire"))
+		{
+			enemy.AddComponent<BoxCollider>().isTrigger = true;
+			enemy.AddComponent<RandomRotation>();
+		}
+		else
+		{
+			Rigidbody body = enemy.AddComponent<Rigidbody>();
+			body.drag = 1f;
+			body.useGravity = type != ConsumableEnums.EnemyType.projectileKiss;
+			enemy.AddComponent<CapsuleCollider>().height = 2f;
+		}
+		SpriteChild(enemy);
+		return enemy;
 	}
 
 	static GameObject Child(GameObject parent, string name, Vector3 localPosition)
@@ -54,8 +94,73 @@ public static class Scenes
 		new GameObject("Menu Player").AddComponent<PlayerControl>().mainMenu = true;
 	}
 
+	static GameObject Placed(string name, string tag, Vector3 position)
+	{
+		GameObject placed = new GameObject(name) { tag = tag };
+		placed.transform.position = position;
+		return placed;
+	}
+
 	static void CircleOfHell()
 	{
-		new GameObject("MapGenerator").AddComponent<MapGenerator>().circle = Host.circle;
+		Placed("Ground", "Ground", new Vector3(0f, -0.5f, 0f)).AddComponent<BoxCollider>().transform.localScale = new Vector3(300f, 1f, 300f);
+
+		GameObject player = Placed("Player", "Player", new Vector3(0f, 1f, 0f));
+		Rigidbody body = player.AddComponent<Rigidbody>();
+		body.drag = 2f;
+		body.freezeRotation = true;
+		player.AddComponent<CapsuleCollider>().height = 2f;
+		PlayerControl control = player.AddComponent<PlayerControl>();
+		control.hose = Add<ParticleSystem>(player, "Hose").gameObject;
+		control.playerAudio = player.AddComponent<AudioSource>();
+		control.pickupAudio = player.AddComponent<AudioSource>();
+		control.hoseAudio = player.AddComponent<AudioSource>();
+		control.playerSFXHurt = new[] { Clip("hurt"), Clip("hurt 2") };
+		control.pickupSFX = new[] { Clip("health"), Clip("armor"), Clip("nozzle"), Clip("soul") };
+		control.hoseSFX = new[] { Clip("spray"), Clip("suction") };
+		GameObject camera = Child(player, "Main Camera", new Vector3(0f, 0.8f, 0f));
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		camera.AddComponent<CameraController>();
+
+		GameObject hud = new GameObject("HUD");
+		UIUpdater ui = hud.AddComponent<UIUpdater>();
+		hud.AddComponent<AudioSource>();
+		ui.locationHUD = Label(hud, "locationHUD", "");
+		ui.locationHUD.gameObject.AddComponent<Animator>();
+		ui.nozzleHUD = Label(hud, "nozzleHUD", "");
+		ui.healthHUD = Label(hud, "healthHUD", "");
+		ui.armorHUD = Label(hud, "armorHUD", "");
+		ui.soulHUD = Label(hud, "soulHUD", "");
+		ui.hoseViewmodel = Add<Image>(hud, "hoseViewmodel");
+		ui.hoseHUD = Add<Image>(hud, "hoseHUD");
+		ui.nozzleNotif = Label(hud, "nozzleNotif", "Press F to swap nozzles").gameObject;
+		ui.nozzleNotif.SetActive(false);
+		Text fps = Label(hud, "FPS", "");
+		fps.gameObject.AddComponent<FPSCounter>().display_Text = fps;
+		control.pauseMenu = Label(hud, "pauseMenu", "Paused").gameObject;
+		control.pauseMenu.SetActive(false);
+
+		MapGenerator map = new GameObject("MapGenerator").AddComponent<MapGenerator>();
+		map.circle = Host.circle;
+		map.souls = 10 * (Host.circle + 1);
+
+		new GameObject("CoreScript").AddComponent<CoreScript>();
+		Placed("FireParent", "FireParent", Vector3.zero);
+		Placed("EnemyParent", "EnemyParent", Vector3.zero);
+		Placed("Fire", "Fire", new Vector3(9f, 0.5f, 0f));
+		Placed("Fire", "Fire", new Vector3(-10f, 0.5f, 12f));
+		Placed("Fire", "Fire", new Vector3(10f, 0.5f, 12f));
+		Pad(ConsumableEnums.EnemyType.imp, new Vector3(0f, 0f, 40f));
+		Pad(ConsumableEnums.EnemyType.bloater, new Vector3(-30f, 0f, 30f));
+		Pad(ConsumableEnums.EnemyType.demon, new Vector3(0f, 0f, -110f));
+		Pad(ConsumableEnums.EnemyType.bossSuckubus, new Vector3(110f, 0f, 0f));
+	}
+
+	static void Pad(ConsumableEnums.EnemyType type, Vector3 position)
+	{
+		EnemyStats pad = Placed("EnemySpawn", "EnemySpawn", position).AddComponent<EnemyStats>();
+		pad.spawnPad = true;
+		pad.currentEnemy = type;
 	}
 }

@@ -37,8 +37,6 @@ public class CoreScript : MonoBehaviour
 			GameObject m_Primitive = (GameObject) Instantiate(Resources.Load("Prefabs/Enemies/Fire"), fireSpawns[i].transform.position, fireSpawns[i].transform.rotation);
 			// instantiates a fire enemy from FIRE spawns
 			m_Primitive.transform.parent = GameObject.FindGameObjectWithTag ("FireParent").gameObject.transform;
-			// This coin flip and the one below each negate x, so x ends up flipped only when
-			// exactly one of the two flips fires.
 			if (Random.Range(0.0f, 1.0f) >= 0.5)
 			{
 				m_Primitive.transform.localScale = new Vector3(-m_Primitive.transform.localScale.x, m_Primitive.transform.localScale.y, m_Primitive.transform.localScale.z);
@@ -52,7 +50,7 @@ public class CoreScript : MonoBehaviour
 
 			if (Random.Range(0.0f, 1.0f) >= 0.5)
 			{
-				m_Primitive.transform.localScale = new Vector3(-m_Primitive.transform.localScale.x, m_Primitive.transform.localScale.y, -m_Primitive.transform.localScale.z);
+				m_Primitive.transform.localScale = new Vector3(m_Primitive.transform.localScale.x, m_Primitive.transform.localScale.y, -m_Primitive.transform.localScale.z);
 				// flips the fire enemy in Z for a sprite flip effect
 			}
 			else

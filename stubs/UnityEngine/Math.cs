@@ -111,7 +111,7 @@ namespace UnityEngine
 		static float Degrees(float radians)
 		{
 			float d = (float)(radians * 180.0 / System.Math.PI) % 360f;
-			return d < 0f ? d + 360f : d;
+			return (d < 0f ? d + 360f : d) + 0f;	// + 0 turns -0 into 0
 		}
 	}
 
