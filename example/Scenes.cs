@@ -17,7 +17,38 @@ public static class Scenes
 		GameObject kiss = Enemy(ConsumableEnums.EnemyType.projectileKiss);
 		kiss.name = "SuckubusKiss";
 		Resources.Register("Prefabs/Enemies/SuckubusKiss", kiss);
+		Resources.Register("Prefabs/Pickups/HealthPickup", Pickup("HealthPickup", ConsumableEnums.PickupType.health, ConsumableEnums.PickupSize.small, false));
+		Resources.Register("Prefabs/Pickups/ArmorPickup", Pickup("ArmorPickup", ConsumableEnums.PickupType.armor, ConsumableEnums.PickupSize.small, false));
+		Resources.Register("Prefabs/Pickups/NozzlePickup", Pickup("NozzlePickup", ConsumableEnums.PickupType.nozzle, ConsumableEnums.PickupSize.none, false));
+		Resources.Register("Prefabs/Pickups/SoulPickup", Pickup("SoulPickup", ConsumableEnums.PickupType.soul, ConsumableEnums.PickupSize.none, false));
+		foreach (string sprite in new[] { "PickupNozzle", "PickupHealth", "PickupArmor", "PickupSoul" })
+			Resources.Register("Sprites/" + sprite, new Sprite { name = sprite });
 	}
+
+	/// <summary>A capsule that rests on the ground, with a child trigger that holds the ItemPickup and a child
+	/// sprite.</summary>
+	static GameObject Pickup(string name, ConsumableEnums.PickupType type, ConsumableEnums.PickupSize size, bool recharges)
+	{
+		GameObject capsule = new GameObject(name) { tag = "Pickup" };
+		capsule.AddComponent<Rigidbody>().drag = 1f;
+		CapsuleCollider body = capsule.AddComponent<CapsuleCollider>();
+		body.radius = 0.25f;
+		body.height = 1f;
+		GameObject trigger = Child(capsule, "Trigger", Vector3.zero);
+		trigger.tag = "Pickup";
+		SphereCollider reach = trigger.AddComponent<SphereCollider>();
+		reach.isTrigger = true;
+		reach.radius = 1f;
+		ItemPickup item = trigger.AddComponent<ItemPickup>();
+		item.currentPickup = type;
+		item.currentSize = size;
+		item.soulType = ConsumableEnums.SoulTypes.enemy;
+		item.recharges = recharges;
+		item.rechargeTime = 10f;
+		SpriteChild(capsule);
+		return capsule;
+	}
+
 
 	static AudioClip Clip(string name) => new AudioClip { name = name };
 
@@ -151,6 +182,11 @@ public static class Scenes
 		Placed("Fire", "Fire", new Vector3(9f, 0.5f, 0f));
 		Placed("Fire", "Fire", new Vector3(-10f, 0.5f, 12f));
 		Placed("Fire", "Fire", new Vector3(10f, 0.5f, 12f));
+		Pickup("NozzlePickup", ConsumableEnums.PickupType.nozzle, ConsumableEnums.PickupSize.none, true).transform.position = new Vector3(-5f, 0.5f, 0f);
+		Pickup("HealthPickup", ConsumableEnums.PickupType.health, ConsumableEnums.PickupSize.medium, true).transform.position = new Vector3(5f, 0.5f, 0f);
+		Pickup("ArmorPickup", ConsumableEnums.PickupType.armor, ConsumableEnums.PickupSize.large, false).transform.position = new Vector3(0f, 0.5f, 6f);
+		for (int i = -1; i <= 1; i++)
+			Pickup("SoulPickup", ConsumableEnums.PickupType.soul, ConsumableEnums.PickupSize.none, false).transform.position = new Vector3(i * 3f, 0.5f, -5f);
 		Pad(ConsumableEnums.EnemyType.imp, new Vector3(0f, 0f, 40f));
 		Pad(ConsumableEnums.EnemyType.bloater, new Vector3(-30f, 0f, 30f));
 		Pad(ConsumableEnums.EnemyType.demon, new Vector3(0f, 0f, -110f));
