@@ -21,6 +21,14 @@ public static class Scenes
 		Resources.Register("Prefabs/Pickups/ArmorPickup", Pickup("ArmorPickup", ConsumableEnums.PickupType.armor, ConsumableEnums.PickupSize.small, false));
 		Resources.Register("Prefabs/Pickups/NozzlePickup", Pickup("NozzlePickup", ConsumableEnums.PickupType.nozzle, ConsumableEnums.PickupSize.none, false));
 		Resources.Register("Prefabs/Pickups/SoulPickup", Pickup("SoulPickup", ConsumableEnums.PickupType.soul, ConsumableEnums.PickupSize.none, false));
+		foreach (string coolant in new[] { "Water", "Ice", "Cluster", "Air" })
+		{
+			GameObject shot = new GameObject(coolant) { tag = coolant };
+			shot.AddComponent<Rigidbody>();
+			shot.AddComponent<SphereCollider>().isTrigger = true;
+			shot.AddComponent<WaterBehavior>();
+			Resources.Register("Prefabs/Ammo/" + coolant, shot);
+		}
 		foreach (string sprite in new[] { "PickupNozzle", "PickupHealth", "PickupArmor", "PickupSoul" })
 			Resources.Register("Sprites/" + sprite, new Sprite { name = sprite });
 	}
