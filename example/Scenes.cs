@@ -50,13 +50,12 @@ public static class Scenes
 		ItemPickup item = trigger.AddComponent<ItemPickup>();
 		item.currentPickup = type;
 		item.currentSize = size;
-		item.soulType = ConsumableEnums.SoulTypes.enemy;
+		item.soulType = type == ConsumableEnums.PickupType.soul ? ConsumableEnums.SoulTypes.enemy : ConsumableEnums.SoulTypes.none;
 		item.recharges = recharges;
 		item.rechargeTime = 10f;
 		SpriteChild(capsule);
 		return capsule;
 	}
-
 
 	static AudioClip Clip(string name) => new AudioClip { name = name };
 
