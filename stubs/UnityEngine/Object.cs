@@ -48,7 +48,7 @@ namespace UnityEngine
 				copy.components.Add(clone);
 				map[component] = clone;
 			}
-			foreach (Transform child in original.transform.children.ToList())
+			foreach (Transform child in original.transform.children)
 				Copy(child.gameObject, copy.transform, map);
 			if (parent == null)
 				foreach (MonoBehaviour behaviour in copy.GetComponentsInChildren<MonoBehaviour>())
