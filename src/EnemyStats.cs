@@ -276,9 +276,7 @@ public class EnemyStats : ConsumableEnums
 				if (distToTarget > 0 && distToTarget <= visionDistance)
 				{
 					vec = endPoint - transform.position;	// simple vector point to player and throw that vector in the direction of the player using the enemy's speed stat
-					// A relative force is applied in the enemy's local axes, so the world-space
-					// offset is turned by the enemy's rotation.
-					rb.AddRelativeForce(vec.normalized * enemySpeed * Time.deltaTime, ForceMode.VelocityChange);
+					rb.AddForce(vec.normalized * enemySpeed * Time.deltaTime, ForceMode.VelocityChange);
 				}
 				break;
 			case NPCMovement.targetRaycast:										// uses a raycast to the player to determine if they can run into the player
@@ -286,7 +284,7 @@ public class EnemyStats : ConsumableEnums
 				if (RaycastToPlayer())
 				{
 					vec = endPoint - transform.position;
-					rb.AddRelativeForce(vec.normalized * enemySpeed * Time.deltaTime, ForceMode.VelocityChange);
+					rb.AddForce(vec.normalized * enemySpeed * Time.deltaTime, ForceMode.VelocityChange);
 				}
 				break;
 			case NPCMovement.none:

@@ -255,8 +255,8 @@ public class ItemPickup : ConsumableEnums
 		{
 			sr.enabled = false;										// disables the sprite's renderer
 			// Only the sprite is hidden, and enabledItem stays false until BringBackItem runs, so
-			// nothing can be picked up during the ten seconds.
-			Invoke("BringBackItem" ,10.0f);							// cycle for a recharge timer takes ten seconds (a reboot of the item's spawn process) and is a multi use item that can be obtained multiple times through the course of the level, randomising behaviours
+			// nothing can be picked up during the recharge time.
+			Invoke("BringBackItem" ,rechargeTime);					// cycle for a recharge timer takes rechargeTime seconds (a reboot of the item's spawn process) and is a multi use item that can be obtained multiple times through the course of the level, randomising behaviours
 		}
 	}
 
@@ -305,15 +305,14 @@ public class ItemPickup : ConsumableEnums
 			index = 4;												// third circle has 4 random spawns, default, suck, blast, or ice nozzle, hence index 4
 			break;
 		case 3:
-			index = 5;												// fourth circle has ALL spawns accessibile, random comparison like normal for nozzle pickups, so that the player can get any weapon at any time
+			index = A.Length;										// fourth circle has ALL spawns accessibile, random comparison like normal for nozzle pickups, so that the player can get any weapon at any time
 			break;
 		default:
 			index = A.Length;
 			break;
 		}
 
-		// The max is exclusive, so index 2 gives none or defaultNoz and index 5 gives everything
-		// up to blastNoz.
+		// The max is exclusive, so index 2 gives none or defaultNoz and A.Length gives every type.
 		return (T) A.GetValue (Random.Range(0, index));				// returns a random value from the first "index" entries of the enum
 	}
 }

@@ -396,6 +396,7 @@ public class PlayerControl : ConsumableEnums
     	// into the new scene.
     	playerHealth = maxHealth;
     	playerArmor = 0.0f;
+    	Time.timeScale = 1.0f;
     	
     	//Load Current Scene
     	SceneManager.LoadScene(SceneManager.GetActiveScene().name);

@@ -97,6 +97,7 @@ public class FightTests
 	{
 		Level.Start();
 		GameObject imp = Level.Find("imp"), demon = Level.Find("demon"), boss = Level.Find("bossSuckubus");
+		imp.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 		float highest = 0f;
 		for (int i = 0; i < 100; i++)
 		{
