@@ -32,30 +32,30 @@ public class CoreScript : MonoBehaviour
 		// object as soon as one spawn exists.
 		fireSpawns = GameObject.FindGameObjectsWithTag ("Fire");	// assigns an array of objects with the tag of "Fire"
 
-		for(int i = 0; i < Mathf.Floor(fireSpawns.Length); i++)
+		for(int i = 0; i < fireSpawns.Length; i++)
 		{
-			GameObject m_Primitive = (GameObject) Instantiate(Resources.Load("Prefabs/Enemies/Fire"), fireSpawns[i].transform.position, fireSpawns[i].transform.rotation);
+			GameObject m_Fire = (GameObject) Instantiate(Resources.Load("Prefabs/Enemies/Fire"), fireSpawns[i].transform.position, fireSpawns[i].transform.rotation);
 			// instantiates a fire enemy from FIRE spawns
-			m_Primitive.transform.parent = GameObject.FindGameObjectWithTag ("FireParent").gameObject.transform;
+			m_Fire.transform.parent = GameObject.FindGameObjectWithTag ("FireParent").transform;
 			if (Random.Range(0.0f, 1.0f) >= 0.5)
 			{
-				m_Primitive.transform.localScale = new Vector3(-m_Primitive.transform.localScale.x, m_Primitive.transform.localScale.y, m_Primitive.transform.localScale.z);
+				m_Fire.transform.localScale = new Vector3(-m_Fire.transform.localScale.x, m_Fire.transform.localScale.y, m_Fire.transform.localScale.z);
 				// flips the fire enemy in X for a sprite flip effect
 			}
 			else
 			{
-				m_Primitive.transform.localScale = new Vector3(m_Primitive.transform.localScale.x, m_Primitive.transform.localScale.y, m_Primitive.transform.localScale.z);
+				m_Fire.transform.localScale = new Vector3(m_Fire.transform.localScale.x, m_Fire.transform.localScale.y, m_Fire.transform.localScale.z);
 				// doesn't flips the fire enemy in X
 			}
 
 			if (Random.Range(0.0f, 1.0f) >= 0.5)
 			{
-				m_Primitive.transform.localScale = new Vector3(m_Primitive.transform.localScale.x, m_Primitive.transform.localScale.y, -m_Primitive.transform.localScale.z);
+				m_Fire.transform.localScale = new Vector3(m_Fire.transform.localScale.x, m_Fire.transform.localScale.y, -m_Fire.transform.localScale.z);
 				// flips the fire enemy in Z for a sprite flip effect
 			}
 			else
 			{
-				m_Primitive.transform.localScale = new Vector3(m_Primitive.transform.localScale.x, m_Primitive.transform.localScale.y, m_Primitive.transform.localScale.z);
+				m_Fire.transform.localScale = new Vector3(m_Fire.transform.localScale.x, m_Fire.transform.localScale.y, m_Fire.transform.localScale.z);
 				// doesn't flip the fire enemy in Z
 			}
 		}
@@ -72,21 +72,21 @@ public class CoreScript : MonoBehaviour
 	{
 		enemySpawns = GameObject.FindGameObjectsWithTag ("EnemySpawn");		//creates a reference array to all enemy spawns found
 
-		for(int i = 0; i < Mathf.Floor(enemySpawns.Length); i++)
+		for(int i = 0; i < enemySpawns.Length; i++)
 		{
 			// The prefab path is the enemy type's name, so a value without a matching prefab gives
 			// a null result and fails on the next line.
-			GameObject m_Primitive = (GameObject) Resources.Load("Prefabs/Enemies/" + enemySpawns[i].GetComponent<EnemyStats>().currentEnemy.ToString());
+			GameObject m_Prefab = (GameObject) Resources.Load("Prefabs/Enemies/" + enemySpawns[i].GetComponent<EnemyStats>().currentEnemy.ToString());
 			Vector3 pos = Vector3.zero;
-			if (m_Primitive.GetComponent<CapsuleCollider>()) // used to adjust for the 0 position in the Y when spawning NPC's
+			if (m_Prefab.GetComponent<CapsuleCollider>()) // used to adjust for the 0 position in the Y when spawning NPC's
 			{
 				// The spawn is raised by the full collider height, so a height of 2 places the
 				// enemy 2 units above its marker.
-				pos = new Vector3 (0, m_Primitive.GetComponent<CapsuleCollider> ().height, 0);	// gets the height of the capsule collider for the NPC being created
+				pos = new Vector3 (0, m_Prefab.GetComponent<CapsuleCollider> ().height, 0);	// gets the height of the capsule collider for the NPC being created
 			}
-			GameObject m_Instance = (GameObject) Instantiate(m_Primitive, enemySpawns[i].transform.position + pos, enemySpawns[i].transform.rotation);
+			GameObject m_Instance = Instantiate(m_Prefab, enemySpawns[i].transform.position + pos, enemySpawns[i].transform.rotation);
 			// instantiates the enemy
-			m_Instance.transform.parent = GameObject.FindGameObjectWithTag ("EnemyParent").gameObject.transform;
+			m_Instance.transform.parent = GameObject.FindGameObjectWithTag ("EnemyParent").transform;
 		}
 
 		foreach(var enemy in enemySpawns)
