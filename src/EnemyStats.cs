@@ -417,14 +417,14 @@ public class EnemyStats : ConsumableEnums
 
 	public float GetStat(string whatStat)
 	{
-		float fireValue = 0;
+		float statValue = 0;
 
 		if (whatStat == "Damage")
 		{
-			fireValue = enemyDamage;
+			statValue = enemyDamage;
 		}
 
-		return fireValue;
+		return statValue;
 	}
 
 	private void TakeDamage(string whatStat, float amount)
