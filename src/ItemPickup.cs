@@ -291,7 +291,7 @@ public class ItemPickup : ConsumableEnums
 	{
 		int index = 1;
 
-		System.Array A = System.Enum.GetValues(typeof(T));			// takes the Enum.Values used for a certain type
+		System.Array values = System.Enum.GetValues(typeof(T));	// takes the Enum.Values used for a certain type
 
 		switch (mapStats.GetStatInt("circle"))						// conditional loop used for entry UI spawn, for the first set of nozzle pickups, spawn ranges are different so the entry weapon always differs per level
 		{
@@ -305,14 +305,14 @@ public class ItemPickup : ConsumableEnums
 			index = 4;												// third circle has 4 random spawns, default, suck, blast, or ice nozzle, hence index 4
 			break;
 		case 3:
-			index = A.Length;										// fourth circle has ALL spawns accessibile, random comparison like normal for nozzle pickups, so that the player can get any weapon at any time
+			index = values.Length;									// fourth circle has ALL spawns accessibile, random comparison like normal for nozzle pickups, so that the player can get any weapon at any time
 			break;
 		default:
-			index = A.Length;
+			index = values.Length;
 			break;
 		}
 
-		// The max is exclusive, so index 2 gives none or defaultNoz and A.Length gives every type.
-		return (T) A.GetValue (Random.Range(0, index));				// returns a random value from the first "index" entries of the enum
+		// The max is exclusive, so index 2 gives none or defaultNoz and values.Length gives every type.
+		return (T) values.GetValue (Random.Range(0, index));			// returns a random value from the first "index" entries of the enum
 	}
 }
