@@ -47,9 +47,9 @@ public class PickupTests
 		GameObject capsule = Engine.Shown().Single(go => go.name.StartsWith("NozzleSpawn_"));
 		ItemPickup pickup = capsule.GetComponentInChildren<ItemPickup>();
 		SpriteRenderer sprite = capsule.GetComponentInChildren<SpriteRenderer>();
-		Assert.Contains(pickup.currentNoz, new[] { ConsumableEnums.ActiveNoz.defaultNoz, ConsumableEnums.ActiveNoz.pressureNoz, ConsumableEnums.ActiveNoz.freezeNoz, ConsumableEnums.ActiveNoz.blastNoz });
+		Assert.Contains(pickup.currentNoz, new[] { ConsumableEnums.ActiveNoz.defaultNoz, ConsumableEnums.ActiveNoz.pressureNoz, ConsumableEnums.ActiveNoz.freezeNoz, ConsumableEnums.ActiveNoz.blastNoz, ConsumableEnums.ActiveNoz.suckNoz });
 		Assert.Equal("NozzleSpawn_" + pickup.currentNoz, capsule.name);
-		Assert.Equal(pickup.currentNoz == ConsumableEnums.ActiveNoz.defaultNoz ? Color.grey : pickup.currentNoz == ConsumableEnums.ActiveNoz.pressureNoz ? Color.yellow : pickup.currentNoz == ConsumableEnums.ActiveNoz.freezeNoz ? Color.blue : Color.cyan, sprite.color);
+		Assert.Equal(pickup.currentNoz == ConsumableEnums.ActiveNoz.defaultNoz ? Color.grey : pickup.currentNoz == ConsumableEnums.ActiveNoz.pressureNoz ? Color.yellow : pickup.currentNoz == ConsumableEnums.ActiveNoz.freezeNoz ? Color.blue : pickup.currentNoz == ConsumableEnums.ActiveNoz.blastNoz ? Color.cyan : Color.white, sprite.color);
 
 		pickup.currentNoz = ConsumableEnums.ActiveNoz.blastNoz;
 		Host.Command("60 Horizontal=-1");
